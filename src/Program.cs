@@ -44,7 +44,7 @@ namespace SGPI
             Application.SetCompatibleTextRenderingDefault(false);
             // Settings are loaded before the form is created, so the form sees the loaded values.
             LoadApplicationSettings();
-            if (args.Length>0)
+            if (args.Length>0 && args[0].Length>1)
             {
                 // The path starts after a two-letter prefix and one separator character. An
                 // argument of three characters or fewer leaves OPath empty.

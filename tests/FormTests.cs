@@ -86,6 +86,27 @@ namespace SGPI.Tests
         }
 
         [Fact]
+        public void StartWithAOneLetterArgumentOpensTheMainWindow()
+        {
+            Program.OType = Program.OpenTypes.None;
+            bool opened = false;
+            System.Windows.Forms.Timer close = new System.Windows.Forms.Timer { Interval = 200 };
+            close.Tick += (s, e) =>
+            {
+                foreach (frmMain main in Application.OpenForms.OfType<frmMain>().ToArray())
+                {
+                    opened = true;
+                    main.Close();
+                }
+            };
+            close.Start();
+            typeof(Program).GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { new[] { "x" } });
+            close.Stop();
+            Assert.True(opened);
+            Assert.Equal(Program.OpenTypes.None, Program.OType);
+        }
+
+        [Fact]
         public void OpenShowsTheFileReadOnly()
         {
             string path = Path.GetTempFileName();

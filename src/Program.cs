@@ -88,24 +88,25 @@ namespace SGPI
                 ErrorShow(ex);
                 return;
             }
+            int V; //threshold value read from a line
             while (R.Peek() >= 0)
             {
                 string LL = R.ReadLine();
                 // Each line is a two-letter key followed directly by its value, so "LL9900" sets
-                // LeftLightT to 9900. Lines of two characters or fewer and unknown keys are
-                // skipped, and a repeated key keeps its last value.
+                // LeftLightT to 9900. Lines of two characters or fewer, unknown keys and thresholds
+                // that are not whole numbers are skipped, and a repeated key keeps its last value.
                 if (LL.Length>2)
                 {
                     switch (LL.Substring(0,2))
                     {
                         case "LL":
-                            LeftLightT = Convert.ToInt32(LL.Substring(2));
+                            if (int.TryParse(LL.Substring(2), out V)) LeftLightT = V;
                             break;
                         case "LR":
-                            RightLightT = Convert.ToInt32(LL.Substring(2));
+                            if (int.TryParse(LL.Substring(2), out V)) RightLightT = V;
                             break;
                         case "LC":
-                            CenterLightT = Convert.ToInt32(LL.Substring(2));
+                            if (int.TryParse(LL.Substring(2), out V)) CenterLightT = V;
                             break;
                         case "MT":
                             // Only a value of exactly "0" turns the flag off. Any other value

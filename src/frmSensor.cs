@@ -502,6 +502,9 @@ namespace SGPI
                 catch (FormatException)
                 {
                 }
+                catch (OverflowException)
+                {
+                }
                 // Unknown tags are dropped without changing sen.
                 switch (inString.Substring(0, 2))
                 {
@@ -575,6 +578,7 @@ namespace SGPI
             if (!InitializePort()) //calls function to initialize port and checks for errors on port
             {
                 Close();
+                return; //starts no worker for a form that is closing
             }
             bkw.WorkerReportsProgress = true; //enables background worker to report the progress
             bkw.WorkerSupportsCancellation = true;
@@ -588,6 +592,15 @@ namespace SGPI
             // The worker loop stops after its current pass, and UpdateSensor checks this flag
             // before each read.
             done = true; //sets the form close flag to true
+            try
+            {
+                // Closing by any path, not only the Close button, releases the port.
+                if (sp != null)
+                    sp.Close(); //closes the serial port
+            }
+            catch (Exception) //closes the form irrespective of any errors
+            {
+            }
         }
 
         //function for backgroundworker

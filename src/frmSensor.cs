@@ -379,9 +379,8 @@ namespace SGPI
         {
             // Each box shows the latest value seen for its tag, so fields may come from different
             // passes.
-            Sensor snrValue = sen;
             // Any nonzero reading counts as Yes.
-            if (snrValue.ObsLeft == 0)
+            if (sen.ObsLeft == 0)
                 //checks the value of the object sensor
             {
                 txtObsLeft.Text = "No";//object not present
@@ -391,7 +390,7 @@ namespace SGPI
                 txtObsLeft.Text = "Yes";//object present
             }
 
-            if (snrValue.ObsRight == 0)
+            if (sen.ObsRight == 0)
                 //checks the value of the object sensor
             {
                 txtObsRight.Text = "No";//object not present
@@ -401,7 +400,7 @@ namespace SGPI
                 txtObsRight.Text = "Yes";//object present
             }
 
-            if (snrValue.LineLeft == 0)
+            if (sen.LineLeft == 0)
                 //checks the value of the line sensor
             {
                 txtLineLeft.Text = "No";//line not detected
@@ -411,7 +410,7 @@ namespace SGPI
                 txtLineLeft.Text = "Yes";//line detected
             }
 
-            if (snrValue.LineRight == 0)
+            if (sen.LineRight == 0)
                 //checks the value of the line sensor
             {
                 txtLineRight.Text = "No";//line not detected
@@ -421,11 +420,11 @@ namespace SGPI
                 txtLineRight.Text = "Yes";//line detected
             }
 
-            pbLeft.Value = InvertLight(snrValue.LightLeft);
+            pbLeft.Value = InvertLight(sen.LightLeft);
                 //inverts the value to display the value as progress bar rather than count
-            pbRight.Value = InvertLight(snrValue.LightRight);
+            pbRight.Value = InvertLight(sen.LightRight);
                 // inverts the value to display the value as progress bar rather than count
-            pbCenter.Value = InvertLight(snrValue.LightCenter);
+            pbCenter.Value = InvertLight(sen.LightCenter);
                 // inverts the value to display the value as progress bar rather than count
 
             txtLightLeft.Text = pbLeft.Value.ToString(); //loads the sensor light values

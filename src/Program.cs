@@ -91,27 +91,27 @@ namespace SGPI
             int V; //threshold value read from a line
             while (R.Peek() >= 0)
             {
-                string LL = R.ReadLine();
+                string line = R.ReadLine();
                 // Each line is a two-letter key followed directly by its value, so "LL9900" sets
                 // LeftLightT to 9900. Lines of two characters or fewer, unknown keys and thresholds
                 // that are not whole numbers are skipped, and a repeated key keeps its last value.
-                if (LL.Length>2)
+                if (line.Length>2)
                 {
-                    switch (LL.Substring(0,2))
+                    switch (line.Substring(0,2))
                     {
                         case "LL":
-                            if (int.TryParse(LL.Substring(2), out V)) LeftLightT = V;
+                            if (int.TryParse(line.Substring(2), out V)) LeftLightT = V;
                             break;
                         case "LR":
-                            if (int.TryParse(LL.Substring(2), out V)) RightLightT = V;
+                            if (int.TryParse(line.Substring(2), out V)) RightLightT = V;
                             break;
                         case "LC":
-                            if (int.TryParse(LL.Substring(2), out V)) CenterLightT = V;
+                            if (int.TryParse(line.Substring(2), out V)) CenterLightT = V;
                             break;
                         case "MT":
                             // Only a value of exactly "0" turns the flag off. Any other value
                             // turns it on.
-                            if (LL.Substring(2)=="0")
+                            if (line.Substring(2)=="0")
                             {
                                 EnableAdvancedMotor = false;
                             }
@@ -121,7 +121,7 @@ namespace SGPI
                             }
                             break;
                         case "CN":
-                            if (LL.Substring(2) == "0")
+                            if (line.Substring(2) == "0")
                             {
                                 EnableAdvancedCond = false;
                             }
@@ -131,7 +131,7 @@ namespace SGPI
                             }
                             break;
                         case "ED":
-                            if (LL.Substring(2) == "0")
+                            if (line.Substring(2) == "0")
                             {
                                 EnableEditMode = false;
                             }
